@@ -1,8 +1,6 @@
 using System.Windows.Forms;
 using System.Xml.Serialization;
-using iRdex.iROMP.Client;
 
-using com.ms.vjsharp.util;
 using com.ms.vjsharp.lang;
 using telberix;
 

@@ -1,6 +1,5 @@
 using System.Windows.Forms;
 using System.Xml.Serialization;
-using iRdex.iROMP.Client;
 
 using com.ms.vjsharp.lang;
 using telberix;

@@ -6,7 +6,6 @@ namespace telberix
 	/// 用于存储一些系统中固定的参数
 	/// </summary>
 	/// 
-	using GlobalFunc = telberix.GlobalFunc;
 
 	public class GlobalParam
 	{
@@ -187,7 +186,7 @@ namespace telberix
 		private static bool bUseNewPlatInfo;//新增：使用自己的掌上电脑
 		private static bool bFeeServiceIsGood;//新增：收费系统是否畅通
 
-		private static string strHardWareInfos;//硬盘系列号;登陆码
+		private static string strHardWareInfos = "";//硬盘系列号;登陆码
 
 		public static CommBASE64Encoder base64encoder = new CommBASE64Encoder();
 		public static CommBASE64Decoder base64decoder = new CommBASE64Decoder();
@@ -507,11 +506,14 @@ namespace telberix
 					// 删除时间与更新标志文件
 					newf.delete();
 					oldf.delete();
+					return;
 				}
-				strTemp = com.ms.vjsharp.lang.StringImpl.valueOf((Object)strTemp);
+				strTemp = com.ms.vjsharp.lang.StringImpl.valueOf(iTemp);
 				strPreLicenseTime = strPreLicenseTime + "\r" + strTemp;
-				java.io.RandomAccessFile raf1 = new java.io.RandomAccessFile(newf, "w");
-				raf1.write(ReReadData);
+				sbyte[] ReNewData = com.ms.vjsharp.lang.StringImpl.getBytes(strPreLicenseTime);
+				new Encryption().RC4(ReNewData, ReNewData.Length, ReEncryData);
+				java.io.RandomAccessFile raf1 = new java.io.RandomAccessFile(newf, "rw");
+				raf1.write(ReNewData);
 				raf1.close();
 			}
 			catch (System.Exception e)

@@ -31,7 +31,7 @@ namespace telberix
 			if (method == null) throw new java.lang.NullPointerException();
 			// The helper type is looked up by name in this type's own assembly, so renaming this
 			// class or its namespace breaks delegate creation here.
-			return System.Delegate.CreateDelegate(j.GetType().Assembly.GetType("telberix.ShowMsgNotify+_$ShowMsgNotify$_Helper"), @object, method);
+			return System.Delegate.CreateDelegate(j.GetType().Assembly.GetType("telberix.ShowMsgNotify+d"), @object, method);
 		}
 		
 		[com.ms.vjsharp.cor.JavaFlags(32769)][System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]

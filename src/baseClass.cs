@@ -486,6 +486,103 @@ namespace telberix
 				}
 			}
 		}
+		/// <summary>
+		/// 载入授权文件 GlobalParam.strLicenseFile：以 GlobalParam.getEncrySeed() 作 RC4 加密的文本，
+		/// 首行为 [license]，其后每行 参数KEY=值；[module] 段每行 模块ID=状态；[权限] 与 [限制] 段每行
+		/// 模块.KEY=值。文件不存在或不能以本机种子解密时，授权为空。
+		/// </summary>
+		public void  load()
+		{
+			String strSeed = GlobalParam.getEncrySeed();
+			if (GlobalParam.strLicenseFile == null || strSeed == null || strSeed.Length == 0)
+				return;
+			java.io.File file = new java.io.File(GlobalParam.strLicenseFile);
+			if (!file.exists())
+				return;
+			int nLength = (int)file.length();
+			sbyte[] data = new sbyte[nLength];
+			java.io.RandomAccessFile randomAccessFile = new java.io.RandomAccessFile(file, "r");
+			randomAccessFile.read(data, 0, nLength);
+			randomAccessFile.close();
+			new Encryption().RC4(data, nLength, com.ms.vjsharp.lang.StringImpl.getBytes(strSeed));
+			String[] lines = com.ms.vjsharp.lang.StringImpl.createString(data).Replace("\r", "").Split('\n');
+			if (!lines[0].Trim().Equals("[license]"))
+				return;
+			Hashtable hashParam = new Hashtable();
+			String strSection = "";
+			foreach (String strLine in lines)
+			{
+				String line = strLine.Trim();
+				int iPos = line.IndexOf('=');
+				if (line.StartsWith("[") && line.EndsWith("]"))
+				{
+					strSection = line.Substring(1, line.Length - 2);
+				}
+				else if (iPos > 0 && strSection.Equals("license"))
+				{
+					hashParam[line.Substring(0, iPos)] = line.Substring(iPos + 1);
+				}
+				else if (iPos > 0 && strSection.Equals("module"))
+				{
+					ClsModuleStatus moduleStatus = new ClsModuleStatus();
+					moduleStatus.strModuleID = line.Substring(0, iPos);
+					moduleStatus.strModuleStatus = line.Substring(iPos + 1);
+					vectModule.addElement(moduleStatus);
+				}
+				else if (iPos > 0 && (strSection.Equals("权限") || strSection.Equals("限制")))
+				{
+					Hashtable hashModules = strSection.Equals("权限") ? hashSwitch : hashRest;
+					int iDot = line.IndexOf('.');
+					if (iDot <= 0 || iDot > iPos)
+						continue;
+					String strModule = line.Substring(0, iDot).ToLower();
+					if (hashModules[strModule] == null)
+						hashModules[strModule] = new Hashtable();
+					((Hashtable)hashModules[strModule])[line.Substring(iDot + 1, iPos - iDot - 1)] = line.Substring(iPos + 1);
+				}
+			}
+			strCorpCode = getParam(hashParam, "corpCode", strCorpCode);
+			strHardwareSerialNo = getParam(hashParam, "HardwareSerialNo", strHardwareSerialNo);
+			strLatestTime = getParam(hashParam, "latestTime", strLatestTime);
+			strType = getParam(hashParam, "type", strType);
+			strCorpType = getParam(hashParam, "corpType", strCorpType);
+			strTypeDesc = getParam(hashParam, "typeDesc", strTypeDesc);
+			strState = getParam(hashParam, "state", strState);
+			strCorpName = getParam(hashParam, "corpName", strCorpName);
+			strCpuNo = getParam(hashParam, "cpuNo", strCpuNo);
+			strHardwareNo = getParam(hashParam, "hardwareNo", strHardwareNo);
+			strMacNo = getParam(hashParam, "macNo", strMacNo);
+			strAppPtch = getParam(hashParam, "appPtch", strAppPtch);
+			strServiceDate = getParam(hashParam, "serviceDate", strServiceDate);
+			strAlertSwith = getParam(hashParam, "alertSwith", strAlertSwith);
+			strAlertState = getParam(hashParam, "alertState", strAlertState);
+			strAlertDesc = getParam(hashParam, "alertDesc", strAlertDesc);
+			strCredit = getParam(hashParam, "credit", strCredit);
+			strBalance = getParam(hashParam, "balance", strBalance);
+			strCreditdays = getParam(hashParam, "creditdays", strCreditdays);
+			strCol1 = getParam(hashParam, "col1", strCol1);
+			strCol2 = getParam(hashParam, "col2", strCol2);
+			strCol3 = getParam(hashParam, "col3", strCol3);
+			strCol4 = getParam(hashParam, "col4", strCol4);
+			strCol5 = getParam(hashParam, "col5", strCol5);
+			strRegNo = getParam(hashParam, "enterpriseRegisterNo", strRegNo);
+			strCertNo = getParam(hashParam, "customsFileNo", strCertNo);
+			strCompRegNo = getParam(hashParam, "corpRegisterNo", strCompRegNo);
+			strSpecnote = getParam(hashParam, "specNote", strSpecnote);
+			strLicenceCode = getParam(hashParam, "licenceCode", strLicenceCode);
+			strSoftwareType = getParam(hashParam, "softwareType", strSoftwareType);
+			strEndDate = getParam(hashParam, "endDate", strEndDate);
+			strAgentNo = getParam(hashParam, "agentNo", strAgentNo);
+			strDeclRegNo = getParam(hashParam, "declareCode", strDeclRegNo);
+			// 授权中的磁盘序列号（前 15 位）
+			strCHardwareSerialNo = strHardwareSerialNo.Length > 15 ? strHardwareSerialNo.Substring(0, 15) : strHardwareSerialNo;
+			setTrueHardWareSerialNo();
+		}
+		private static String getParam(Hashtable hashParam, String strKey, String strDefault)
+		{
+			String strValue = (String)hashParam[strKey];
+			return strValue == null ? strDefault : strValue;
+		}
 		public ClsLicense()
 		{
 			strCorpCode = "";
@@ -995,7 +1092,7 @@ namespace telberix
 			[System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
 			public override System.Delegate createDelegateHelper(System.Object @object, System.String method)
 			{
-				System.Type thisType = GetType().Assembly.GetType("telberix.CommIrdexCon+IrdexStateChangedHandler+_$IrdexStateChangedHandler$_Helper");
+				System.Type thisType = GetType().Assembly.GetType("telberix.CommIrdexCon+IrdexStateChangedHandler+InvokeTarget");
 				System.Object target = @object;
 				System.String methodName = method;
 				if (method == null)

@@ -168,9 +168,7 @@ namespace telberix
             {
                 return 0;
             }
-            // The numeric overload rejects MailID equal to count, so with count 3 only messages 1
-            // and 2 pass here although Pop3Dele itself accepts 3.
-            if (MailID >= this.count || MailID <= 0)
+            if (MailID > this.count || MailID <= 0)
             {
                 this.errCode = 10205;
                 this.errDetail = ConstError.getDesc(this.errCode);
@@ -223,7 +221,7 @@ namespace telberix
             {
                 return 0;
             }
-            if (MailID >= this.count || MailID <= 0)
+            if (MailID > this.count || MailID <= 0)
             {
                 this.errCode = 10205;
                 this.errDetail = ConstError.getDesc(this.errCode);
@@ -276,7 +274,7 @@ namespace telberix
             {
                 return 0;
             }
-            if (MailID >= this.count || MailID <= 0)
+            if (MailID > this.count || MailID <= 0)
             {
                 this.errCode = 10205;
                 this.errDetail = ConstError.getDesc(this.errCode);
@@ -447,9 +445,7 @@ namespace telberix
             }
             this.errCode = this.HandleMsg(response);
             this.errDetail = response;
-            // The server's verdict is kept in errCode and errDetail, but the return value is 0
-            // whenever the command was sent and a reply was read.
-            return 0;
+            return this.errCode;
         }
 
         public virtual int Pop3Top(int index, CommEDIHeader ediHeader)

@@ -4,8 +4,6 @@ using System.Diagnostics;
 using System.Windows.Forms;
 using System.Xml;
 using System.Xml.Serialization;
-using iRdex.iROMP.Client;
-using com.ms.vjsharp.util;
 using com.ms.vjsharp.lang;
 
 namespace telberix.common
