@@ -119,7 +119,12 @@ namespace java.io
 		private readonly MemoryStream buffer = new MemoryStream();
 
 		public void write(int b) { buffer.WriteByte((byte)b); }
-		public sbyte[] toByteArray() { return (sbyte[])(Array)buffer.ToArray(); }
+		public sbyte[] toByteArray()
+		{
+			sbyte[] bytes = new sbyte[buffer.Length];
+			Buffer.BlockCopy(buffer.ToArray(), 0, bytes, 0, bytes.Length);
+			return bytes;
+		}
 		public void close() { }
 	}
 }

@@ -27,7 +27,13 @@ namespace com.ms.vjsharp.lang
 		}
 
 		/// <summary>The string's bytes in the system's default encoding, as Java's getBytes().</summary>
-		public static sbyte[] getBytes(String s) { return (sbyte[])(Array)Encoding.Default.GetBytes(s); }
+		public static sbyte[] getBytes(String s)
+		{
+			byte[] bytes = Encoding.Default.GetBytes(s);
+			sbyte[] result = new sbyte[bytes.Length];
+			Buffer.BlockCopy(bytes, 0, result, 0, bytes.Length);
+			return result;
+		}
 		public static String createString(sbyte[] bytes) { return Encoding.Default.GetString((byte[])(Array)bytes); }
 	}
 

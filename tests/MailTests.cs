@@ -86,7 +86,7 @@ namespace telberix.Tests
 
 			string file = Path.GetTempFileName();
 			Assert.Equal(0, pop3.MailRecvMsg(list[1].serviceref, file));
-			Assert.Equal((byte[])(Array)com.ms.vjsharp.lang.StringImpl.getBytes("第一行 line 2\r\nsecond line"), File.ReadAllBytes(file));
+			Assert.Equal(System.Text.Encoding.Default.GetBytes("第一行 line 2\r\nsecond line"), File.ReadAllBytes(file));
 			File.Delete(file);
 
 			Assert.Equal(0, pop3.MailDeleMsg(2));
