@@ -13,5 +13,18 @@ namespace telberix
 			thread.IsBackground = true;
 			thread.Start();
 		}
+
+		/// <summary>
+		/// 设置进度（0～dvalue），从后台线程调用时交给窗体线程
+		/// </summary>
+		private void StartSyncSqr(int i, int dvalue)
+		{
+			if (progressBar1.InvokeRequired)
+			{
+				progressBar1.BeginInvoke(new StartSyncSqrDelegate(StartSyncSqr), new object[] { i, dvalue });
+				return;
+			}
+			progressBar1.Value = Math.Min(i, dvalue);
+		}
 	}
 }

@@ -89,7 +89,7 @@ namespace telberix
 			int i = 0;
 			while(bStart)
 			{
-				progressBar1.Value = i;
+				StartSyncSqr(i, progressBar1.Maximum);
 				i++;
 				if(i > 100)
 					i = 0;
