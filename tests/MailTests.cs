@@ -96,5 +96,31 @@ namespace telberix.Tests
 			Assert.Equal(1, pop3.MailStatMsg());
 			pop3.MailSignOff();
 		}
+
+		[Fact]
+		public void SignOnAndSendErrorPaths()
+		{
+			Assert.Equal(ConstError.ERROR_SMTP_IPEMPTY, new CommSmtp("", 2525, "sender", "secret", 20, true, false).MailSignOn());
+			Assert.Equal(ConstError.ERROR_POP3_IPEMPTY, new CommPop3("", 1110, "recv", "pass", 20, true, false).MailSignOn());
+			Assert.NotEqual(0, Smtp(true, "wrong").MailSignOn());
+			Assert.NotEqual(0, Pop3(true, "wrong").MailSignOn());
+			Assert.NotEqual(0, Pop3(false, "wrong").MailSignOn());
+
+			CommSmtp smtp = Smtp(false);
+			Assert.Equal(0, smtp.MailSignOn());
+			CommEDIHeader header = Header("MSG9");
+			header.X_Sender = "";
+			Assert.Equal(ConstError.ERROR_SMTP_SENDEREMPTY, smtp.MailSendMsg(header, "x"));
+			Assert.Equal(0, smtp.MailSendMsg(Header("MSG9"), "x"));
+			smtp.MailSignOff();
+
+			CommPop3 pop3 = WaitForMessages(false, 1);
+			int count = pop3.MailStatMsg();
+			Assert.Equal(ConstError.ERROR_POP3_INDEX, pop3.MailTopMsg(count + 1, new CommEDIHeader()));
+			Assert.Equal(ConstError.ERROR_POP3_INDEX, pop3.MailRecvMsg(0, Path.GetTempFileName()));
+			Assert.Equal(ConstError.ERROR_POP3_INDEX, pop3.MailDeleMsg("no-such-ref"));
+			pop3.MailSignOff();
+			EmptyMailbox();
+		}
 	}
 }
