@@ -6,8 +6,10 @@ set -eu
 here=$(cd "$(dirname "$0")" && pwd)
 dir=${2:-/tmp/telberix-mail}
 stop() {
-  for pid in "$dir/spool/exim-daemon.pid" "$dir/dovecot-run/master.pid"; do
-    [ -f "$pid" ] && kill "$(cat "$pid")" 2>/dev/null || true
+  for file in "$dir/spool/exim-daemon.pid" "$dir/dovecot-run/master.pid"; do
+    pid=$(cat "$file" 2>/dev/null) || continue
+    kill "$pid" 2>/dev/null || continue
+    for i in $(seq 50); do kill -0 "$pid" 2>/dev/null || break; sleep 0.1; done
   done
 }
 case "${1:-}" in
