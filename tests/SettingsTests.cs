@@ -95,11 +95,13 @@ namespace telberix.Tests
 		}
 
 		[Fact]
-		public void AllDeclIsOpenedByTheVersionTestFile()
+		public void FilesOfTheTelberixFolderOpenAllDeclAndNameTheNewLink()
 		{
 			Directory.CreateDirectory(Path.Combine(current, "telberix"));
 			File.WriteAllText(Path.Combine(current, "telberix", "DGVERSIONTEST.ini"), "[Test]\r\nIsAllDecl=1\r\n");
+			File.WriteAllText(Path.Combine(current, "telberix", "PDexConfig.ini"), "[ServerInfo]\r\nServerHost=http://pdex\r\n");
 			Assert.True(GlobalParam.getIsAllDecl());
+			Assert.Equal("http://pdex", GlobalParam.getNewLinkName());
 		}
 
 		private void ModuleFolder(string name)
