@@ -24,7 +24,7 @@ sed "s|@DIR@|$dir|g" "$here/dovecot.conf" > "$dir/dovecot.conf"
 echo 'recv:{PLAIN}pass' > "$dir/users"
 chown root:root "$dir/exim.conf"; chmod 644 "$dir/exim.conf"
 chown mail:mail "$dir" "$dir/spool" "$dir/mail/recv"
-exim -C "$dir/exim.conf" -bd -q30m
+exim -C "$dir/exim.conf" -bd -q30m -oP "$dir/spool/exim-daemon.pid"
 dovecot -c "$dir/dovecot.conf"
 for port in 2525 1110; do
   for i in $(seq 50); do (echo > /dev/tcp/127.0.0.1/$port) 2>/dev/null && break; sleep 0.2; done
