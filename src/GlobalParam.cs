@@ -1059,7 +1059,7 @@ namespace telberix
 			temp = temp + item + ";";
 			temp = temp + username + ";";
 			temp = temp + password + ";";
-			return DllLocal.rasDial(com.ms.vjsharp.lang.StringImpl.getBytes(temp), com.ms.vjsharp.lang.StringImpl.length(temp));
+			return DllLocal.rasDial(com.ms.vjsharp.lang.StringImpl.getBytes(temp), com.ms.vjsharp.lang.StringImpl.getBytes(temp).Length);
 		}
 
 		/// <summary>

@@ -482,9 +482,9 @@ namespace telberix
             }
             string header = "";
             string[] lines = response.Split(new char[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries);
-            // A line starting with a space continues the previous header and is appended to it;
-            // any other line first hands the header collected so far to HandleTop and then starts
-            // a new one. With "Subject: a" followed by " b", HandleTop receives "Subject: a b".
+            // A line starting with a space or a TAB continues the previous header and is appended
+            // to it; any other line first hands the header collected so far to HandleTop and then
+            // starts a new one. With "Subject: a" followed by " b", HandleTop receives "Subject: a b".
             for (int i = 1; i < lines.Length; i++)
             {
                 string line = lines[i];
@@ -495,7 +495,7 @@ namespace telberix
                     // only matters if that splitting changes.
                     line = " ";
                 }
-                if (line.Substring(0, 1).Equals(" "))
+                if (line.Substring(0, 1).Equals(" ") || line.Substring(0, 1).Equals("\t"))
                 {
                     header = header + line;
                 }
@@ -700,6 +700,11 @@ namespace telberix
             string month = null;
             string day = null;
             string time = null;
+            // A leading weekday ("Mon, 14 Dec 2026 ...") is skipped before the day.
+            if (datePart.IndexOf(',') > 0 && Char.IsLetter(datePart, 0))
+            {
+                datePart = datePart.Substring(datePart.IndexOf(',') + 1);
+            }
             string[] fields = datePart.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
             if (fields.Length > 0)
             {

@@ -87,6 +87,13 @@ namespace telberix.Tests
 			Assert.Equal("YWI=", new CommBASE64Encoder().encodeBuffer(new sbyte[] { 97, 98 }));
 			Assert.Equal(new sbyte[] { 97 }, new CommBASE64Decoder().decodeBuffer("YQ=="));
 			Assert.Equal(new sbyte[] { 97, 98 }, new CommBASE64Decoder().decodeBuffer("YWI="));
+
+			CommEDIHeader header = new CommEDIHeader();
+			CommPop3 pop3 = new CommPop3("", 1110, "recv", "pass", 20, false, false);
+			pop3.HandleTime("from a by b; Mon, 14 Dec 2026 03:13:13 +0000", header);
+			Assert.Equal("2026/12/14 03:13:13", header.X_RecvTime);
+			pop3.HandleTime("from a by b; 14 Dec 2026 03:13:13 +0000", header);
+			Assert.Equal("2026/12/14 03:13:13", header.X_RecvTime);
 		}
 	}
 }

@@ -116,7 +116,7 @@ namespace telberix.Tests
 			GlobalParam.strNetFile = dir + "\\net.ini";
 			Assert.Equal(0, GlobalParam.openCommConn());
 
-			File.WriteAllText(Path.Combine(dir, "net.ini"), "[NetInfo]\r\nlan=0\r\nItem=dsl\r\nUserName=u1\r\nPassword=p1\r\n");
+			File.WriteAllText(Path.Combine(dir, "net.ini"), "[NetInfo]\r\nlan=0\r\nItem=宽带连接\r\nUserName=u1\r\nPassword=p1\r\n");
 			Assert.Equal(0, GlobalParam.openCommConn());
 			Assert.Equal(0, GlobalParam.closeCommConn());
 			// nothing left to hang up

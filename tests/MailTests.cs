@@ -83,6 +83,7 @@ namespace telberix.Tests
 			Assert.Equal("SNMSG2", got.X_SNRF);
 			Assert.Equal("AP01", got.X_APRF);
 			Assert.Equal("MSG2", got.X_MessageID);
+			Assert.Matches("^" + DateTime.Now.ToString("yyyy'/'MM'/'dd") + @" \d\d:\d\d:\d\d$", got.X_RecvTime);
 
 			string file = Path.GetTempFileName();
 			Assert.Equal(0, pop3.MailRecvMsg(list[1].serviceref, file));

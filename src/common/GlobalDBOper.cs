@@ -51,6 +51,10 @@ namespace telberix.common
 		{
 			try 
 			{
+				if (conn == null)
+				{
+					conn = new OleDbConnection();
+				}
 				// The connection is closed first because ConnectionString can only be changed
 				// while it is closed.
 				if (!(conn.State == ConnectionState.Closed)) 
