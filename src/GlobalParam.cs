@@ -1059,7 +1059,8 @@ namespace telberix
 			temp = temp + item + ";";
 			temp = temp + username + ";";
 			temp = temp + password + ";";
-			return DllLocal.rasDial(com.ms.vjsharp.lang.StringImpl.getBytes(temp), com.ms.vjsharp.lang.StringImpl.getBytes(temp).Length);
+			sbyte[] bytes = com.ms.vjsharp.lang.StringImpl.getBytes(temp);
+			return DllLocal.rasDial(bytes, bytes.Length);
 		}
 
 		/// <summary>

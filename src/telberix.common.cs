@@ -701,9 +701,10 @@ namespace telberix
             string day = null;
             string time = null;
             // A leading weekday ("Mon, 14 Dec 2026 ...") is skipped before the day.
-            if (datePart.IndexOf(',') > 0 && Char.IsLetter(datePart, 0))
+            int comma = datePart.IndexOf(',');
+            if (comma > 0 && Char.IsLetter(datePart, 0))
             {
-                datePart = datePart.Substring(datePart.IndexOf(',') + 1);
+                datePart = datePart.Substring(comma + 1);
             }
             string[] fields = datePart.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
             if (fields.Length > 0)
