@@ -552,6 +552,7 @@ namespace telberix
 					this.errCode = this.HandleMsg(Response);
 					this.errDetail = Response;
 					
+					this.smtpSocket.Close();
 					this.smtpSocket = null;
 					return this.errCode;
 				}

@@ -34,6 +34,8 @@ namespace telberix
 
 		public int RC4(String SourceFileName, String ObjFileName,	sbyte[] seed)
 		{
+			FileStream sourceFile = null;
+			FileStream objFile = null;
 			try
 			{
 				Rc4Key key;
@@ -53,10 +55,7 @@ namespace telberix
 					return 2;
 				}
 
-				FileStream sourceFile = null;
-				FileStream objFile = null;
-
-				sourceFile = new FileStream(SourceFileName, FileMode.Open, FileAccess.ReadWrite); 
+				sourceFile = new FileStream(SourceFileName, FileMode.Open, FileAccess.Read); 
 				objFile    = new FileStream(ObjFileName, FileMode.Create, FileAccess.ReadWrite);
 
 				sbyte[] buffer = new sbyte[BUFFER_SIZE];	
@@ -81,6 +80,13 @@ namespace telberix
 			{
 				Console.WriteLine(ioe.ToString());
 				Console.Error.WriteLine(ioe.StackTrace);
+			}
+			finally
+			{
+				if (objFile != null)
+					objFile.Close();
+				if (sourceFile != null)
+					sourceFile.Close();
 			}
 			return -1;
 		}

@@ -8,7 +8,7 @@ namespace telberix
 	/// </summary>
 	public sealed class ShowMsgNotify : com.ms.lang.Delegate
 	{
-		public ShowMsgNotify(Object @object, System.String method) : base(@object, method, "()V")
+		public ShowMsgNotify(Object @object, System.String method) : base(@object, method, "(Ljava/lang/String;Ljava/lang/String;)V")
 		{
 		}
 		

@@ -999,19 +999,23 @@ namespace telberix
 		{
 			// The timer is stopped while the connection closes under mIrdexLockObj, so a slow
 			// close cannot overlap the next tick. The finally block restarts it even when
-			// CloseConnection throws. It restarts the timer even when auto-close was stopped
-			// through StopAutoCloseConnection.
+			// CloseConnection throws. A tick that finds the timer stopped through
+			// StopAutoCloseConnection while it waited for the lock neither closes nor restarts.
+			bool running = false;
 			try
 			{
 				// Callers that use the connection are expected to hold mIrdexLockObj, so an idle
 				// close cannot run while a send or receive is in progress.
 				System.Threading.Monitor.Enter(mIrdexLockObj);
+				running = mCloseTimer.Enabled;
 				mCloseTimer.Stop();
-				CloseConnection();
+				if (running)
+					CloseConnection();
 			}
 			finally
 			{
-				mCloseTimer.Start();
+				if (running)
+					mCloseTimer.Start();
 				System.Threading.Monitor.Exit(mIrdexLockObj);
 			}
 		}

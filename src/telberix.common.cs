@@ -558,6 +558,7 @@ namespace telberix
                 if (this.pop3Socket != null)
                 {
                     this.pop3Socket.Send(buffer);
+                    response = this.readResponse("\r\n");
                     this.pop3Socket.Close();
                     this.pop3Socket = null;
                 }

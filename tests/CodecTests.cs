@@ -59,6 +59,9 @@ namespace telberix.Tests
 			File.WriteAllBytes(Path.Combine(dir, "a"), original);
 			Assert.Equal(0, enc.RC4(Path.Combine(dir, "a"), Path.Combine(dir, "b"), "key"));
 			Assert.NotEqual(original, File.ReadAllBytes(Path.Combine(dir, "b")));
+			using (new FileStream(Path.Combine(dir, "b"), FileMode.Open, FileAccess.Read, FileShare.Read))
+				Assert.Equal(0, enc.RC4(Path.Combine(dir, "b"), Path.Combine(dir, "e"), "key"));
+			Assert.Equal(original, File.ReadAllBytes(Path.Combine(dir, "e")));
 			Assert.Equal(0, enc.RC4(Path.Combine(dir, "b"), Path.Combine(dir, "c"), "key"));
 			Assert.Equal(original, File.ReadAllBytes(Path.Combine(dir, "c")));
 			Assert.Equal(1, enc.RC4(Path.Combine(dir, "missing"), Path.Combine(dir, "d"), "key"));

@@ -55,6 +55,10 @@ namespace telberix.Tests
 			Assert.Equal(9, control.Status());
 			Assert.True(saveItem.Enabled && cancelItem.Enabled);
 			Assert.False(newItem.Enabled);
+
+			control = new FrmModuleContral();
+			control.ExcProcess(2);
+			Assert.Equal(2, control.Status());
 		}
 
 		[Fact]

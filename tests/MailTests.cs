@@ -84,10 +84,16 @@ namespace telberix.Tests
 			Assert.Equal("AP01", got.X_APRF);
 			Assert.Equal("MSG2", got.X_MessageID);
 			Assert.Matches("^" + DateTime.Now.ToString("yyyy'/'MM'/'dd") + @" \d\d:\d\d:\d\d$", got.X_RecvTime);
+			CommEDIHeader last = new CommEDIHeader();
+			Assert.Equal(0, pop3.MailTopMsg(2, last));
+			Assert.Equal("MSG2", last.X_MessageID);
 
 			string file = Path.GetTempFileName();
 			Assert.Equal(0, pop3.MailRecvMsg(list[1].serviceref, file));
 			Assert.Equal(System.Text.Encoding.Default.GetBytes("第一行 line 2\r\nsecond line"), File.ReadAllBytes(file));
+			File.Delete(file);
+			Assert.Equal(0, pop3.MailRecvMsg(2, file));
+			Assert.True(File.Exists(file));
 			File.Delete(file);
 
 			Assert.Equal(0, pop3.MailDeleMsg(2));

@@ -30,7 +30,8 @@ namespace telberix.common
 		private ToolBarButton editButton;
 		private	int strStatus; 
 
-		public FrmModuleContral()
+		public FrmModuleContral() : this(null, null, null, null, null, null, null, null, null,
+			null, null, null, null, null, null, null, null, 1)
 		{
 			strStatus = 1;
 		}

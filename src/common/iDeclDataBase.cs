@@ -257,7 +257,8 @@ namespace telberix.common
 				{
 					// SelectCommand is assigned only after CreateCommand succeeds; otherwise it is
 					// still null here.
-					adpt.SelectCommand.Dispose();
+					if (adpt.SelectCommand != null)
+						adpt.SelectCommand.Dispose();
 					adpt=null;
 				}
 			}
