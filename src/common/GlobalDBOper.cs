@@ -157,9 +157,8 @@ namespace telberix.common
 			DataTable dt = new DataTable("temp");
 
 			//构造查询DataTable的Select命令
-			// dt has no columns yet, so the builder yields just "select " and every column is asked for.
 			string cmdText = "";
-			cmdText=BuildCmdTextFromTable(dt)+"* from "+strTableName;
+			cmdText="select * from "+strTableName;
 			cmdText=cmdText+" where "+strCodeFiledEN+" = ?";
 
 			GlobalDBOper gdbo=GetInstance();
