@@ -99,7 +99,7 @@ namespace telberix
             catch (Exception exception)
             {
                 Console.WriteLine(exception.ToString());
-                this.errCode = 10209;
+                this.errCode = ConstError.ERROR_POP3_TIMEOUT;
                 this.errDetail = ConstError.getDesc(this.errCode);
                 return this.errCode;
             }
@@ -148,7 +148,7 @@ namespace telberix
             }
             if (found == -1)
             {
-                this.errCode = 10205;
+                this.errCode = ConstError.ERROR_POP3_INDEX;
                 this.errDetail = ConstError.getDesc(this.errCode);
                 return this.errCode;
             }
@@ -170,7 +170,7 @@ namespace telberix
             }
             if (MailID > this.count || MailID <= 0)
             {
-                this.errCode = 10205;
+                this.errCode = ConstError.ERROR_POP3_INDEX;
                 this.errDetail = ConstError.getDesc(this.errCode);
                 return this.errCode;
             }
@@ -203,7 +203,7 @@ namespace telberix
             }
             if (found == -1)
             {
-                this.errCode = 10205;
+                this.errCode = ConstError.ERROR_POP3_INDEX;
                 this.errDetail = ConstError.getDesc(this.errCode);
                 return this.errCode;
             }
@@ -223,7 +223,7 @@ namespace telberix
             }
             if (MailID > this.count || MailID <= 0)
             {
-                this.errCode = 10205;
+                this.errCode = ConstError.ERROR_POP3_INDEX;
                 this.errDetail = ConstError.getDesc(this.errCode);
                 return this.errCode;
             }
@@ -256,7 +256,7 @@ namespace telberix
             }
             if (found == -1)
             {
-                this.errCode = 10205;
+                this.errCode = ConstError.ERROR_POP3_INDEX;
                 this.errDetail = ConstError.getDesc(this.errCode);
                 return this.errCode;
             }
@@ -276,12 +276,11 @@ namespace telberix
             }
             if (MailID > this.count || MailID <= 0)
             {
-                this.errCode = 10205;
+                this.errCode = ConstError.ERROR_POP3_INDEX;
                 this.errDetail = ConstError.getDesc(this.errCode);
                 return this.errCode;
             }
-            int result = this.Pop3Retr(MailID, FileName);
-            return result;
+            return this.Pop3Retr(MailID, FileName);
         }
 
         public virtual CommMsgInfo[] MailListMsg()
@@ -294,7 +293,7 @@ namespace telberix
             string response = null;
             if (username == null || username.Length == 0)
             {
-                this.errCode = 10203;
+                this.errCode = ConstError.ERROR_POP3_USEREMPTY;
                 this.errDetail = ConstError.getDesc(this.errCode);
                 return this.errCode;
             }
@@ -307,7 +306,7 @@ namespace telberix
             catch (Exception exception)
             {
                 Console.WriteLine(exception.ToString());
-                this.errCode = 10209;
+                this.errCode = ConstError.ERROR_POP3_TIMEOUT;
                 this.errDetail = ConstError.getDesc(this.errCode);
                 return this.errCode;
             }
@@ -321,7 +320,7 @@ namespace telberix
             string response = null;
             if (password == null || password.Length == 0)
             {
-                this.errCode = 10204;
+                this.errCode = ConstError.ERROR_POP3_PASSEMPTY;
                 this.errDetail = ConstError.getDesc(this.errCode);
                 return this.errCode;
             }
@@ -334,7 +333,7 @@ namespace telberix
             catch (Exception exception)
             {
                 Console.WriteLine(exception.ToString());
-                this.errCode = 10209;
+                this.errCode = ConstError.ERROR_POP3_TIMEOUT;
                 this.errDetail = ConstError.getDesc(this.errCode);
                 return this.errCode;
             }
@@ -359,7 +358,7 @@ namespace telberix
             catch (Exception exception)
             {
                 Console.WriteLine(exception.ToString());
-                this.errCode = 10209;
+                this.errCode = ConstError.ERROR_POP3_TIMEOUT;
                 this.errDetail = ConstError.getDesc(this.errCode);
                 return this.errCode;
             }
@@ -420,13 +419,13 @@ namespace telberix
             string response = null;
             if (index < 1)
             {
-                this.errCode = 10205;
+                this.errCode = ConstError.ERROR_POP3_INDEX;
                 this.errDetail = ConstError.getDesc(this.errCode);
                 return this.errCode;
             }
             if (index > this.count)
             {
-                this.errCode = 10205;
+                this.errCode = ConstError.ERROR_POP3_INDEX;
                 this.errDetail = ConstError.getDesc(this.errCode);
                 return this.errCode;
             }
@@ -439,7 +438,7 @@ namespace telberix
             catch (Exception exception)
             {
                 Console.WriteLine(exception.ToString());
-                this.errCode = 10209;
+                this.errCode = ConstError.ERROR_POP3_TIMEOUT;
                 this.errDetail = ConstError.getDesc(this.errCode);
                 return this.errCode;
             }
@@ -464,7 +463,7 @@ namespace telberix
             catch (Exception exception)
             {
                 Console.WriteLine(exception.ToString());
-                this.errCode = 10209;
+                this.errCode = ConstError.ERROR_POP3_TIMEOUT;
                 this.errDetail = ConstError.getDesc(this.errCode);
                 return this.errCode;
             }
@@ -529,7 +528,7 @@ namespace telberix
             catch (Exception exception)
             {
                 Console.WriteLine(exception.ToString());
-                this.errCode = 10209;
+                this.errCode = ConstError.ERROR_POP3_TIMEOUT;
                 this.errDetail = ConstError.getDesc(this.errCode);
                 return this.errCode;
             }
@@ -566,7 +565,7 @@ namespace telberix
             catch (Exception exception)
             {
                 Console.WriteLine(exception.ToString());
-                this.errCode = 10209;
+                this.errCode = ConstError.ERROR_POP3_TIMEOUT;
                 this.errDetail = ConstError.getDesc(this.errCode);
                 return this.errCode;
             }
@@ -686,12 +685,10 @@ namespace telberix
 
         public virtual void HandleTime(string TimeConent, CommEDIHeader ediHeader)
         {
-            string part = "";
             string datePart = "";
             string[] parts = TimeConent.Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
-            foreach (string token in parts)
+            foreach (string part in parts)
             {
-                part = token;
                 if (part != null)
                 {
                     datePart = part.Trim();
@@ -731,9 +728,8 @@ namespace telberix
             {
                 month = fields[1];
             }
-            // A month that is not exactly three letters becomes "00", as does any unknown
-            // three-letter name after the lookup below falls through unchanged... only known names
-            // are mapped; an unknown three-letter name stays as it is.
+            // A month that is not exactly three letters becomes "00"; only known names are mapped
+            // below, and an unknown three-letter name stays as it is.
             if (month == null || month.Length != 3)
             {
                 month = "00";
@@ -816,9 +812,9 @@ namespace telberix
         {
             if (n <= 9)
             {
-                return (char)(n + 0x30);
+                return (char)(n + '0');
             }
-            return (char)((n - 10) + 0x61);
+            return (char)((n - 10) + 'a');
         }
 
         /// <summary>
@@ -826,7 +822,7 @@ namespace telberix
         /// strEndFlag. Single-line replies pass "\r\n" and multi-line replies (UIDL, TOP, RETR)
         /// pass "\r\n.\r\n", so a multi-line reply whose last chunk ends early keeps the loop
         /// reading. A receive of 0 bytes before the flag is seen throws, and the exception is
-        /// rethrown to the caller, which maps it to 10209.
+        /// rethrown to the caller, which maps it to ConstError.ERROR_POP3_TIMEOUT.
         /// </summary>
         public virtual string readResponse(string strEndFlag)
         {
