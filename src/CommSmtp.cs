@@ -98,7 +98,6 @@ namespace telberix
 
         virtual public int MailSignOn()
 		{
-			bool x = true;
 			String Response = null;
 			
 			if (this.smtpIp==null || StringImpl.length(this.smtpIp)==0)
@@ -173,7 +172,7 @@ namespace telberix
                 return this.errCode;
             }
 			
-			if (this.bEsmtp == x)
+			if (this.bEsmtp)
 			{
 				this.errCode = this.SmtpEhlo(this.smtpIp);
 				if (this.errCode != ConstError.ERROR_SUCCESS)

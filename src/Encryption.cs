@@ -109,7 +109,7 @@ namespace telberix
 				
 			for (counter = (char)0; counter < 256; counter++)
 			{
-				index2 = (int)(( (key_data_ptr[index1] + state[counter]) + index2) & 255);
+				index2 = ((key_data_ptr[index1] + state[counter]) + index2) & 255;
 
 				sbyte temp = state [counter];
 				state[counter] = state[index2];

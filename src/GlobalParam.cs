@@ -373,8 +373,7 @@ namespace telberix
 		/// <returns>依赖机器的种子</returns>
 		public static string getEncrySeed1()
 		{
-			string sTmp = EncrySeed;
-			return sTmp;
+			return EncrySeed;
 		}
 
 		/// <summary>
@@ -472,8 +471,7 @@ namespace telberix
 					oldf.delete();
 					return;
 				}
-				int bSize = nLength;
-				sbyte[] ReReadData = new sbyte[bSize];
+				sbyte[] ReReadData = new sbyte[nLength];
 				{
 					java.io.RandomAccessFile randomAccessFile = new java.io.RandomAccessFile(newf, "r");
 					randomAccessFile.read(ReReadData, 0, nLength);
@@ -628,8 +626,7 @@ namespace telberix
 			}
 			catch (System.Exception e)
 			{
-				System.Exception e1 = e;
-				Console.WriteLine(e1.ToString());
+				Console.WriteLine(e.ToString());
 				InBuf = "";
 			}
 			return InBuf;
@@ -654,8 +651,7 @@ namespace telberix
 				}
 				catch (System.Exception e)
 				{
-					System.Exception e1 = e;
-					Console.WriteLine(e1.ToString());
+					Console.WriteLine(e.ToString());
 					InBuf = "";
 					continue;
 				}
@@ -1592,8 +1588,8 @@ namespace telberix
 		{
 			java.lang.StringBuffer buf = new java.lang.StringBuffer(255);
 			com.ms.win32.Kernel32.GetPrivateProfileString("URL", "FooCoolURL", "", buf, 255, GlobalParam.strCertFile);
-			String TradeKnowURL = buf.ToString();
-			return TradeKnowURL;
+			String FooCoolURL = buf.ToString();
+			return FooCoolURL;
 		}
 
 		/// <summary>
@@ -1604,8 +1600,8 @@ namespace telberix
 		{
 			java.lang.StringBuffer buf = new java.lang.StringBuffer(255);
 			com.ms.win32.Kernel32.GetPrivateProfileString("URL", "ODSMyStudioURL", "", buf, 255, GlobalParam.strCertFile);
-			String TradeKnowURL = buf.ToString();
-			return TradeKnowURL;
+			String ODSMyStudioURL = buf.ToString();
+			return ODSMyStudioURL;
 		}
 
 		/// <summary>
@@ -1617,8 +1613,8 @@ namespace telberix
 		{
 			java.lang.StringBuffer buf = new java.lang.StringBuffer(255);
 			com.ms.win32.Kernel32.GetPrivateProfileString("URL", "ServiceURL", "", buf, 255, GlobalParam.strCertFile);
-			String TradeKnowURL = buf.ToString();
-			return TradeKnowURL;
+			String ServiceURL = buf.ToString();
+			return ServiceURL;
 		}
 
 		/// <summary>
@@ -1755,8 +1751,7 @@ namespace telberix
 		/// <returns>true:是代理报关行,false:不是代理报关行</returns>
 		public static bool getIsAgentAllDecl()
 		{
-			int tempInt=((!IsAllDecl)||(com.ms.vjsharp.lang.StringImpl.equals(AgentNo, "")))?0:1;
-			return (tempInt != 0);
+			return IsAllDecl && !com.ms.vjsharp.lang.StringImpl.equals(AgentNo, "");
 		}
 
 		public static string GetAccountsUrl()

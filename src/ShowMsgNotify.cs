@@ -20,30 +20,28 @@ namespace telberix
 		[com.ms.vjsharp.cor.JavaFlags(4227073)]
 		public override System.String ToString()
 		{
-			return com.ms.vjsharp.lang.ObjectImpl.jloToString((Object) this);
+			return com.ms.vjsharp.lang.ObjectImpl.jloToString(this);
 		}
 		
 		[com.ms.vjsharp.cor.JavaFlags(32769)][System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
 		public override System.Delegate createDelegateHelper(Object @object, System.String method)
 		{
-			ShowMsgNotify j = this;
 			// A null method name throws before any lookup.
 			if (method == null) throw new java.lang.NullPointerException();
 			// The helper type is looked up by name in this type's own assembly, so renaming this
 			// class or its namespace breaks delegate creation here.
-			return System.Delegate.CreateDelegate(j.GetType().Assembly.GetType("telberix.ShowMsgNotify+d"), @object, method);
+			return System.Delegate.CreateDelegate(GetType().Assembly.GetType("telberix.ShowMsgNotify+d"), @object, method);
 		}
 		
 		[com.ms.vjsharp.cor.JavaFlags(32769)][System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
 		public override System.Object dynamicInvokeHelper(System.Object[] args)
 		{
-			System.Object[] e;
-			e = new System.Object[args.Length];
+			System.Object[] invokeArgs = new System.Object[args.Length];
 			// The copy array has the caller's length, but only two slots are filled, so args needs
 			// at least two elements.
-			e[0] = args[0];
-			e[1] = args[1];
-			return ((d) __sysDelegate).DynamicInvoke(e);
+			invokeArgs[0] = args[0];
+			invokeArgs[1] = args[1];
+			return ((d) __sysDelegate).DynamicInvoke(invokeArgs);
 		}
 		
 		[com.ms.vjsharp.cor.InnerAttribute][System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]  [com.ms.vjsharp.cor.JavaFlags(32818)]

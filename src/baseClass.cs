@@ -710,15 +710,15 @@ namespace telberix
 					char ch = str[i];
 					if (ch >= 'A' && ch <= 'Z')
 					{
-						bb[j] = (sbyte) (ch - 65);
+						bb[j] = (sbyte) (ch - 'A');
 					}
 					else if (ch >= 'a' && ch <= 'z')
 					{
-						bb[j] = (sbyte) (26 + ch - 97);
+						bb[j] = (sbyte) (26 + ch - 'a');
 					}
 					else if (ch >= '0' && ch <= '9')
 					{
-						bb[j] = (sbyte) (52 + ch - 48);
+						bb[j] = (sbyte) (52 + ch - '0');
 					}
 					else if (ch == '=')
 					{
@@ -762,7 +762,7 @@ namespace telberix
 					break;
 				}
 			}
-			sbyte[] result = (sbyte[]) decodeOut.toByteArray();
+			sbyte[] result = decodeOut.toByteArray();
 			decodeOut.close();
 			return result;
 		}
@@ -825,11 +825,11 @@ namespace telberix
 			// Any value above 63 becomes '=', so the encoder uses values outside 0..63 to write
 			// padding.
 			if (bb < 26)
-				sb.append((char) (bb + 65));
+				sb.append((char) (bb + 'A'));
 			else if (bb < 52)
-				sb.append((char) (bb - 26 + 97));
+				sb.append((char) (bb - 26 + 'a'));
 			else if (bb < 62)
-				sb.append((char) (bb - 52 + 48));
+				sb.append((char) (bb - 52 + '0'));
 			else if (bb == 62)
 				sb.append('+');
 			else if (bb == 63)
@@ -1049,7 +1049,7 @@ namespace telberix
 					{
 						// A CircleTime that cannot be parsed falls back to 300000 ms; the
 						// constructor then raises any value below 30000.
-						mCircleTime = (double) System.Convert.ToDouble(strCircleTime);
+						mCircleTime = System.Convert.ToDouble(strCircleTime);
 					}
 					catch (System.Exception e)
 					{
@@ -1081,7 +1081,7 @@ namespace telberix
 			{
 				System.Object[] invokeArgs = new System.Object[args.Length];
 				
-				return ((InvokeTarget)(System.Object) __sysDelegate).DynamicInvoke(invokeArgs);
+				return ((InvokeTarget) __sysDelegate).DynamicInvoke(invokeArgs);
 			}
 			
 			[System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
@@ -1091,19 +1091,17 @@ namespace telberix
 			}
 			public void  invoke()
 			{
-				((InvokeTarget)(System.Object) __sysDelegate).Invoke();
+				((InvokeTarget) __sysDelegate).Invoke();
 			}
 			[System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
 			public override System.Delegate createDelegateHelper(System.Object @object, System.String method)
 			{
 				System.Type thisType = GetType().Assembly.GetType("telberix.CommIrdexCon+IrdexStateChangedHandler+InvokeTarget");
-				System.Object target = @object;
-				System.String methodName = method;
 				if (method == null)
 				{
 					throw new java.lang.NullPointerException();
 				}
-				return System.Delegate.CreateDelegate(thisType, target, methodName);
+				return System.Delegate.CreateDelegate(thisType, @object, method);
 			}
 		}
 		public virtual Ninetowns.Irdex.Client.Connection GetConnection()
@@ -1134,7 +1132,7 @@ namespace telberix
 		private void  OnIrdexStateChanged()
 		{
 			// The handler is invoked on the calling thread; this may be a timer thread.
-			if ((System.Object) this.IrdexStateChanged != null)
+			if (this.IrdexStateChanged != null)
 				this.IrdexStateChanged.invoke();
 		}
 		

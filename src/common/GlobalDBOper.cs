@@ -95,12 +95,8 @@ namespace telberix.common
 			string strCmdText="";
 			strCmdText=BuildCmdTextFromTable(dt);
 
-			string cmdText = strCmdText;
-
-			GlobalDBOper globalDBOper1 = GetInstance();
 			// This adapter opens and closes its own connection from the stored string.
-			OleDbDataAdapter oleDbDataAdapter1 = new OleDbDataAdapter(cmdText,strConnect);
-			DataAda = oleDbDataAdapter1;
+			DataAda = new OleDbDataAdapter(strCmdText,strConnect);
 			DataAda.Fill(dt);
 		}
 
@@ -112,9 +108,7 @@ namespace telberix.common
 			if (conn == null)
 			{
 				conn = new OleDbConnection();
-				OleDbConnection oleDbConnection1 = conn;
-				GlobalDBOper globalDBOper1 = GetInstance();
-				oleDbConnection1.ConnectionString = strConnect;
+				conn.ConnectionString = strConnect;
 			}
 			// The shared connection is left open after the update for reuse by later calls.
 			if (conn.State == ConnectionState.Closed)
@@ -145,7 +139,6 @@ namespace telberix.common
 			//系统设计时，会保证数据覆盖DataSet中的所有Table
 			for (int i = 0; i < ds.Tables.Count; i++)
 			{
-				GlobalDBOper dbo = GetInstance();
 				// Each table is saved separately with no transaction, so if a later table fails,
 				// earlier tables stay saved.
 				UpdataDataTable(ds.Tables[i]);
@@ -161,7 +154,6 @@ namespace telberix.common
 			cmdText="select * from "+strTableName;
 			cmdText=cmdText+" where "+strCodeFiledEN+" = ?";
 
-			GlobalDBOper gdbo=GetInstance();
 			DataAda=new OleDbDataAdapter(cmdText, strConnect);
 			// A null code value is sent as an empty string into the positional "?" parameter.
 			DataAda.SelectCommand.Parameters.AddWithValue("?", strCodeValue ?? "");

@@ -288,7 +288,7 @@ namespace telberix.common
 		/// </summary>
 		public static DataSet executeFill(String ModuleId,String SpaceName,String sql,StringBuilder sbMsg)
 		{
-			return executeFill(ModuleId,SpaceName,sql,(OleDbParameter[])null,sbMsg);
+			return executeFill(ModuleId,SpaceName,sql,null,sbMsg);
 		}
 		/// <summary>
 		/// 返回一个OleDbDataReader对象
@@ -343,7 +343,7 @@ namespace telberix.common
 		/// </summary>
 		public static OleDbDataReader executeReader(String ModuleId,String SpaceName,String sql,StringBuilder sbMsg)
 		{
-			return executeReader(ModuleId,SpaceName,sql,(OleDbParameter[])null,sbMsg);
+			return executeReader(ModuleId,SpaceName,sql,null,sbMsg);
 		}
 		public static int ExecuteNonQuery(OleDbConnection conn,String sql,OleDbParameter[] @params,StringBuilder sbMsg)
 		{
@@ -373,7 +373,7 @@ namespace telberix.common
 		}
 		public static int ExecuteNonQuery(OleDbConnection conn,String sql,StringBuilder sbMsg)
 		{
-			return ExecuteNonQuery(conn,sql,(OleDbParameter[])null,sbMsg);
+			return ExecuteNonQuery(conn,sql,null,sbMsg);
 		}
 		public static int ExecuteNonQuery(String ModuleId,String SpaceName,String sql, OleDbParameter[] @params,StringBuilder sbMsg)
 		{
@@ -385,7 +385,7 @@ namespace telberix.common
 		}
 		public static int ExecuteNonQuery(String ModuleId,String SpaceName,String sql,StringBuilder sbMsg)
 		{
-			return ExecuteNonQuery(ModuleId,SpaceName,sql,(OleDbParameter[])null,sbMsg);
+			return ExecuteNonQuery(ModuleId,SpaceName,sql,null,sbMsg);
 		}
 		/// <summary>
 		/// A null result can mean an error, a closed connection or an empty result set; check sbMsg
@@ -415,7 +415,7 @@ namespace telberix.common
 		}
 		public static Object ExecuteScalar(OleDbConnection conn,String sql,StringBuilder sbMsg)
 		{
-			return ExecuteScalar(conn,sql,(OleDbParameter[])null,sbMsg);
+			return ExecuteScalar(conn,sql,null,sbMsg);
 		}
 		public static Object ExecuteScalar(String ModuleId,String SpaceName,String sql, OleDbParameter[] @params,StringBuilder sbMsg)
 		{
@@ -427,7 +427,7 @@ namespace telberix.common
 		}
 		public static Object ExecuteScalar(String ModuleId,String SpaceName,String sql,StringBuilder sbMsg)
 		{
-			return ExecuteScalar(ModuleId,SpaceName,sql,(OleDbParameter[])null,sbMsg);
+			return ExecuteScalar(ModuleId,SpaceName,sql,null,sbMsg);
 		}
 	}
 }
