@@ -28,12 +28,12 @@ namespace telberix.common
 		private ToolBarButton printButton;
 		private ToolBarButton cancelButton;
 		private ToolBarButton editButton;
-		private	int strStatus; 
+		private	int iStatus; 
 
 		public FrmModuleContral() : this(null, null, null, null, null, null, null, null, null,
 			null, null, null, null, null, null, null, null, 1)
 		{
-			strStatus = 1;
+			iStatus = 1;
 		}
 
 		public FrmModuleContral(MenuItem   newMenuItem,
@@ -55,7 +55,7 @@ namespace telberix.common
 			ToolBarButton   editButton,
 			int pStatus)
 		{
-			strStatus = 1;            
+			iStatus = 1;            
 			if (newMenuItem  != null)
 			{
 				this.newMenuItem     = newMenuItem;
@@ -217,7 +217,7 @@ namespace telberix.common
 
 		public void ExcProcess(int pProcess)
 		{
-			strStatus = pProcess; 
+			iStatus = pProcess; 
 
 			if (pProcess < 0 || pProcess > 8)
 				return;
@@ -249,13 +249,13 @@ namespace telberix.common
 
 		public	int Status()
 		{
-			return strStatus; 
+			return iStatus; 
 		}
 
 
 		private void SetNewStatus()
 		{
-			strStatus = 0;              //数据状态为 新建数据
+			iStatus = 0;              //数据状态为 新建数据
 
 			newMenuItem.Enabled  = false;
 			openMenuItem.Enabled = false;
@@ -281,7 +281,7 @@ namespace telberix.common
 
 		private void SetOpenStatus()
 		{
-			strStatus = 1;              //数据状态为 打开数据
+			iStatus = 1;              //数据状态为 打开数据
 
 			newMenuItem.Enabled  = true;
 			openMenuItem.Enabled = true;
@@ -306,7 +306,7 @@ namespace telberix.common
 
 		private void SetEditStatus()
 		{
-			strStatus = 2;            //数据状态为 编辑数据
+			iStatus = 2;            //数据状态为 编辑数据
 
 			newMenuItem.Enabled  = false;
 			openMenuItem.Enabled = false;
@@ -329,37 +329,37 @@ namespace telberix.common
 
 		private void SetCancelStatus()
 		{
-			strStatus = 1;
+			iStatus = 1;
 			SetOpenStatus();
 		}
 
 		private void SetPrintStatus()
 		{
-			strStatus = 1;
+			iStatus = 1;
 			SetOpenStatus();
 		}
 
 		private void SetSaveStatus()
 		{
-			strStatus = 1;
+			iStatus = 1;
 			SetOpenStatus();
 		}
 
 		private void SetCopyStatus()
 		{
-			strStatus = 0;
+			iStatus = 0;
 			SetNewStatus();
 		}
 
 		private void SetPreSendStatus()
 		{
-			strStatus = 1;
+			iStatus = 1;
 			SetOpenStatus();
 		}
 
 		private void SetSaveAsStatus()
 		{
-			strStatus = 1;
+			iStatus = 1;
 			SetOpenStatus();
 		}
 	}
